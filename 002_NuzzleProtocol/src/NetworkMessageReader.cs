@@ -73,7 +73,7 @@ namespace Nuzzle.Protocol
                         return PacketLenght + 4;
 
                     case 3:
-                        return PacketLenght + 9;
+                        return PacketLenght + 5;
 
                     case 0:
                     default:

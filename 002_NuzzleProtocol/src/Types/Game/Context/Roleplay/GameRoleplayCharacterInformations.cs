@@ -8,6 +8,11 @@ namespace Nuzzle.Protocol.Types.Game.Context.Roleplay
     /// </summary>
     public class GameRolePlayCharacterInformations : GameRolePlayHumanoidInformations
     {
+        /// <summary>
+        /// The type id written before this type where a list or message holds it.
+        /// </summary>
+        public const short TypeID = 36;
+
         ActorAlignmentInformations _alignment;
         public ActorAlignmentInformations Alignment
         {

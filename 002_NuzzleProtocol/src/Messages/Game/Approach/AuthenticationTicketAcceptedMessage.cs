@@ -1,0 +1,9 @@
+namespace Nuzzle.Protocol.Messages.Game.Approach
+{
+    public class AuthenticationTicketAcceptedMessage : NetworkMessage
+    {
+        public AuthenticationTicketAcceptedMessage() : base(NetworkMessageID.AuthenticationTicketAcceptedMessage)
+        {
+        }
+    }
+}

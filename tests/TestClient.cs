@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using NightWolf.Sonar;
+using Nuzzle;
+using Nuzzle.Database.Models;
+using Nuzzle.Protocol;
+using Nuzzle.Utilities;
+using Nuzzle.Utilities.Settings;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Nuzzle.Tests
+{
+    /// <summary>
+    /// A client of the started program, on the host and port of a settings section.
+    /// </summary>
+    public class TestClient : IDisposable
+    {
+        private readonly TcpClient _tcp;
+        private readonly NetworkStream _stream;
+
+        static TestClient()
+        {
+            Program.Start();
+        }
+
+        public TestClient(string section)
+        {
+            _tcp = new TcpClient(AppSettings.GetStringElement(section + ".Host"), AppSettings.GetIntElement(section + ".Port"));
+            _stream = _tcp.GetStream();
+            _stream.ReadTimeout = 5000;
+        }
+
+        public static byte[] Frame(NetworkMessageID id, Action<BigEndianWriter> write = null)
+        {
+            var writer = new BigEndianWriter();
+            write?.Invoke(writer);
+            return new Formatter((int)id).Pack(writer.Data).get_Data;
+        }
+
+        public void SendBytes(byte[] bytes) => _stream.Write(bytes);
+
+        public void Send(NetworkMessageID id, Action<BigEndianWriter> write = null) => SendBytes(Frame(id, write));
+
+        private byte[] Read(int count)
+        {
+            var bytes = new byte[count];
+            _stream.ReadExactly(bytes);
+            return bytes;
+        }
+
+        /// <summary>
+        /// The next message, which must be of this id; its reader stands at the payload.
+        /// </summary>
+        public BigEndianReader Expect(NetworkMessageID id)
+        {
+            var head = Read(2);
+            var lengthBytes = Read(head[1] & 3);
+            var reader = new NetworkMessageReader(new BigEndianReader([.. head, .. lengthBytes]));
+            var frame = new NetworkMessageReader(new BigEndianReader([.. head, .. lengthBytes, .. Read(reader.PacketLenght)]));
+            Assert.Equal(id, frame.ID);
+            return frame.Reader;
+        }
+
+        /// <summary>
+        /// Whether the server closes the connection within the read timeout.
+        /// </summary>
+        public bool Closed()
+        {
+            try { return _stream.Read(new byte[1]) == 0; }
+            catch (IOException) { return false; }
+        }
+
+        public static void WaitUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(50);
+            Assert.True(condition());
+        }
+
+        public void Dispose() => _tcp.Dispose();
+
+        public static AccountModel NewAccount(string password = "secret", int opLevel = 0, int banned = 0)
+        {
+            var id = Random.Shared.Next(1000000, int.MaxValue);
+            var account = new AccountModel { ID = id, Username = "user" + id, Password = password, Pseudo = "Pseudo" + id, OpLevel = opLevel, Banned = banned };
+            account.Insert();
+            return account;
+        }
+
+        /// <summary>
+        /// Connects to the login server and identifies; returns the reader of the answer after the
+        /// ProtocolRequired and HelloConnect messages.
+        /// </summary>
+        public static TestClient Login(string username, string password)
+        {
+            var client = new TestClient("Login");
+            client.Expect(NetworkMessageID.ProtocolRequired);
+            var hello = client.Expect(NetworkMessageID.HelloConnectMessage);
+            hello.readByte();
+            var key = hello.readUTF();
+            client.Send(NetworkMessageID.IdentificationMessage, w => { w.writeUTF(username); w.writeUTF(Basic.MD5EncodePassword(Basic.MD5EncodePassword(password) + key)); });
+            return client;
+        }
+
+        /// <summary>
+        /// Logs a new account in, selects server 1 and returns the ticket.
+        /// </summary>
+        public static string Ticket(AccountModel account)
+        {
+            using var login = Login(account.Username, account.Password);
+            login.Expect(NetworkMessageID.IdentificationSuccessMessage);
+            login.Expect(NetworkMessageID.ServersListMessage);
+            login.Send(NetworkMessageID.ServerSelectionMessage, w => w.writeShort(1));
+            var data = login.Expect(NetworkMessageID.SelectedServerDataMessage);
+            data.readShort(); data.readUTF(); data.readShort(); data.readBoolean();
+            return data.readUTF();
+        }
+
+        /// <summary>
+        /// A game connection on which the account's ticket was accepted.
+        /// </summary>
+        public static TestClient Game(AccountModel account)
+        {
+            var game = new TestClient("Game");
+            game.Expect(NetworkMessageID.HelloGameMessage);
+            var ticket = Ticket(account);
+            game.Send(NetworkMessageID.AuthenticationTicketMessage, w => { w.writeUTF("fr"); w.writeUTF(ticket); });
+            game.Expect(NetworkMessageID.AuthenticationTicketAcceptedMessage);
+            return game;
+        }
+    }
+}
