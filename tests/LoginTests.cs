@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using Nuzzle.Network;
 using Nuzzle.Protocol;
 using Nuzzle.Protocol.Enums;
@@ -90,6 +91,21 @@ namespace Nuzzle.Tests
             again.Expect(NetworkMessageID.HelloGameMessage);
             again.Send(NetworkMessageID.AuthenticationTicketMessage, w => { w.writeUTF("fr"); w.writeUTF(ticket); });
             Assert.True(again.Closed());
+        }
+
+        [Fact]
+        public void FramesJoinedOrSplitAcrossReadsAreEachHandled()
+        {
+            using var game = TestClient.Game(TestClient.NewAccount());
+            var creation = TestClient.CreationFrame(TestClient.NewName());
+
+            game.SendBytes([.. TestClient.Frame(NetworkMessageID.CharacterNameSuggestionRequestMessage), .. creation[..10]]);
+            Thread.Sleep(200);
+            game.SendBytes(creation[10..]);
+
+            game.Expect(NetworkMessageID.CharacterNameSuggestionSuccessMessage);
+            Assert.Equal(0, game.Expect(NetworkMessageID.CharacterCreationResultMessage).readByte());
+            Assert.Single(game.ExpectCharactersList());
         }
 
         [Fact]

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using NightWolf.Sonar;
 using Nuzzle;
 using Nuzzle.Database.Models;
+using Nuzzle.Managers;
 using Nuzzle.Protocol;
 using Nuzzle.Utilities;
 using Nuzzle.Utilities.Settings;
@@ -82,6 +84,68 @@ namespace Nuzzle.Tests
         }
 
         public void Dispose() => _tcp.Dispose();
+
+        public record Character(int ID, byte Level, string Name, int Skin, string Colors, int Scale, byte Breed, bool Sex);
+
+        /// <summary>
+        /// A CharacterBaseInformations block: the minimal fields, the look, breed and sex.
+        /// </summary>
+        public static Character ReadCharacter(BigEndianReader r)
+        {
+            int id = r.readInt(); byte level = r.readByte(); string name = r.readUTF();
+            var (skin, colors, scale) = ReadLook(r);
+            return new Character(id, level, name, skin, colors, scale, r.readByte(), r.readBoolean());
+        }
+
+        /// <summary>
+        /// An EntityLook with one skin and one scale: the skin, the colours joined by commas, the scale.
+        /// </summary>
+        public static (int, string, int) ReadLook(BigEndianReader r)
+        {
+            r.readShort();
+            Assert.Equal(1, r.readShort());
+            int skin = r.readShort();
+            var colors = new int[r.readShort()];
+            for (int i = 0; i < colors.Length; i++) colors[i] = r.readInt();
+            Assert.Equal(1, r.readShort());
+            int scale = r.readShort();
+            Assert.Equal(0, r.readShort());
+            return (skin, string.Join(",", colors), scale);
+        }
+
+        public List<Character> ExpectCharactersList()
+        {
+            var r = Expect(NetworkMessageID.CharactersListMessage);
+            r.readBoolean();
+            var characters = new List<Character>();
+            for (int count = r.readShort(); count > 0; count--)
+            {
+                Assert.Equal(45, r.readShort());
+                characters.Add(ReadCharacter(r));
+            }
+            return characters;
+        }
+
+        /// <summary>
+        /// Asks for a character with the breed's colours; returns the creation result.
+        /// </summary>
+        public byte Create(string name, byte breed = 1, bool female = false)
+        {
+            SendBytes(CreationFrame(name, breed, female));
+            return Expect(NetworkMessageID.CharacterCreationResultMessage).readByte();
+        }
+
+        public static byte[] CreationFrame(string name, byte breed = 1, bool female = false)
+        {
+            return Frame(NetworkMessageID.CharacterCreationRequestMessage, w =>
+            {
+                w.writeUTF(name); w.writeByte(breed); w.writeBoolean(female);
+                w.writeShort(5);
+                for (int i = 0; i < 5; i++) w.writeInt(-1);
+            });
+        }
+
+        public static string NewName() => "Test" + CharacterManager.GetRandomName().ToLower();
 
         public static AccountModel NewAccount(string password = "secret", int opLevel = 0, int banned = 0)
         {
