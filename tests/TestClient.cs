@@ -171,7 +171,7 @@ namespace Nuzzle.Tests
         }
 
         /// <summary>
-        /// Logs a new account in, selects server 1 and returns the ticket.
+        /// Logs the account in, selects server 1 and returns the ticket.
         /// </summary>
         public static string Ticket(AccountModel account)
         {
