@@ -28,10 +28,12 @@ namespace Nuzzle.Tests
             Assert.NotEqual(keys[0], keys[1]);
         }
 
-        [Fact]
-        public void RightPasswordIsAccepted()
+        [Theory]
+        [InlineData("user")]
+        [InlineData(@"dom\user")]
+        public void RightPasswordIsAccepted(string name)
         {
-            var account = TestClient.NewAccount(opLevel: 1);
+            var account = TestClient.NewAccount(opLevel: 1, name: name);
             using var login = TestClient.Login(account.Username, account.Password);
 
             var success = login.Expect(NetworkMessageID.IdentificationSuccessMessage);

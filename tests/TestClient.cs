@@ -147,10 +147,10 @@ namespace Nuzzle.Tests
 
         public static string NewName() => "Test" + CharacterManager.GetRandomName().ToLower();
 
-        public static AccountModel NewAccount(string password = "secret", int opLevel = 0, int banned = 0)
+        public static AccountModel NewAccount(string password = "secret", int opLevel = 0, int banned = 0, string name = "user")
         {
             var id = Random.Shared.Next(1000000, int.MaxValue);
-            var account = new AccountModel { ID = id, Username = "user" + id, Password = password, Pseudo = "Pseudo" + id, OpLevel = opLevel, Banned = banned };
+            var account = new AccountModel { ID = id, Username = name + id, Password = password, Pseudo = "Pseudo" + id, OpLevel = opLevel, Banned = banned };
             account.Insert();
             return account;
         }

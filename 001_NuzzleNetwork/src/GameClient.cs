@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.Threading;
 
 using Nuzzle.Utilities;
 using Nuzzle.Utilities.Settings;
@@ -208,7 +209,7 @@ namespace Nuzzle.Network
 					if (this.Account.Characters.Count < 5)
 					{
 						var newChar = new CharacterModel();
-						newChar.ID = DatabaseCache.CHARACTER_NEXT_ID++;
+						newChar.ID = Interlocked.Increment(ref DatabaseCache.CHARACTER_NEXT_ID) - 1;
 						newChar.Nickname = message.Name;
 						newChar.Owner = this.Account.ID;
 						newChar.Breed = message.Breed;

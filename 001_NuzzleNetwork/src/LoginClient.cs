@@ -91,8 +91,8 @@ namespace Nuzzle.Network
         {
             Logger.Basic("Client try to connect with login '" + message.Login + "'");
 
-            var safeLogin = (message.Login ?? string.Empty).Replace("'", "''");
-            var account = SonarRecord.FindFirst<AccountModel>("Username='" + safeLogin + "'");
+            var safeLogin = message.Login ?? string.Empty;
+            var account = SonarRecord.FindFirst<AccountModel>("Username=@0", safeLogin);
             if (account != null)
             {
                 var hash = Basic.MD5EncodePassword(Basic.MD5EncodePassword(account.Password) + this.EncryptKey);

@@ -30,11 +30,12 @@ namespace NightWolf.Sonar
         }
 
         /// <summary>
-        /// The first row for which the given SQL condition holds, or null.
+        /// The first row for which the given SQL condition holds, or null. The condition names the
+        /// values as @0, @1 and so on.
         /// </summary>
-        public static T FindFirst<T>(string where) where T : SonarRecord, new()
+        public static T FindFirst<T>(string where, params object[] values) where T : SonarRecord, new()
         {
-            return Query<T>("SELECT * FROM " + Table(typeof(T)) + " WHERE " + where + " LIMIT 1").FirstOrDefault();
+            return Query<T>("SELECT * FROM " + Table(typeof(T)) + " WHERE " + where + " LIMIT 1", values).FirstOrDefault();
         }
 
         public void Insert()
@@ -83,14 +84,16 @@ namespace NightWolf.Sonar
             }
         }
 
-        private static List<T> Query<T>(string sql) where T : SonarRecord, new()
+        private static List<T> Query<T>(string sql, params object[] values) where T : SonarRecord, new()
         {
             var columns = Columns(typeof(T));
             var records = new List<T>();
             using (var connection = Open())
             using (var command = new MySqlCommand(sql, connection))
-            using (var reader = command.ExecuteReader())
             {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@" + i, values[i]);
+                using var reader = command.ExecuteReader();
                 while (reader.Read())
                 {
                     var record = new T();
