@@ -18,7 +18,7 @@ namespace Nuzzle.Tests
         public void FrameRoundTrip(int length, int lengthBytes)
         {
             var payload = Enumerable.Range(0, length).Select(i => (byte)i).ToArray();
-            var frame = new Formatter((int)NetworkMessageID.ConsoleMessage).Pack(payload).get_Data;
+            var frame = new Formatter((int)NetworkMessageID.ConsoleMessage).Pack(payload).Data;
 
             var reader = new NetworkMessageReader(new BigEndianReader(frame));
 

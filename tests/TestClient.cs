@@ -40,7 +40,7 @@ namespace Nuzzle.Tests
         {
             var writer = new BigEndianWriter();
             write?.Invoke(writer);
-            return new Formatter((int)id).Pack(writer.Data).get_Data;
+            return new Formatter((int)id).Pack(writer.Data).Data;
         }
 
         public void SendBytes(byte[] bytes) => _stream.Write(bytes);

@@ -12,7 +12,7 @@ namespace Nuzzle.Protocol
 
             header = id << 2 | type
         */
-        public byte[] get_Data
+        public byte[] Data
         {
             get
             {
@@ -37,7 +37,7 @@ namespace Nuzzle.Protocol
                 return _packetLength;
             }
         }
-        public bool is_Init
+        public bool IsInit
         {
             get
             {
@@ -74,11 +74,11 @@ namespace Nuzzle.Protocol
         /// </summary>
         public Formatter Pack(byte[] byteArray)
         {
-            var staticHeader = computeTypeLen(byteArray);
+            var typeLen = computeTypeLen(byteArray);
 
-            WriteUShort((ushort)subComputeStaticHeader(staticHeader));
+            WriteUShort((ushort)computeHeader(typeLen));
 
-            switch (staticHeader)
+            switch (typeLen)
             {
                 case 1:
                     WriteByte((byte)byteArray.Length);
@@ -89,10 +89,8 @@ namespace Nuzzle.Protocol
                 case 3:
                     // Over 65535 bytes, the high byte goes first, then the low 16 bits, matching
                     // the reader's three-byte case.
-                    int p1 = (byteArray.Length >> 16) & 0xFF;
-                    int p2 = byteArray.Length & 0xFFFF;
-                    WriteByte((byte)p1);
-                    WriteUShort((ushort)p2);
+                    WriteByte((byte)(byteArray.Length >> 16));
+                    WriteUShort((ushort)byteArray.Length);
                     break;
             }
             _byteList.AddRange(byteArray);
@@ -111,11 +109,11 @@ namespace Nuzzle.Protocol
                 return 1;
             return 0;
         }
-        private int subComputeStaticHeader(int compute)
+        private int computeHeader(int typeLen)
         {
             // The id is shifted two bits left to make room for the type, so it must fit in 14 bits
             // to survive the ushort cast.
-            return ((_packetID << 2) | compute);
+            return ((_packetID << 2) | typeLen);
         }
 
     }

@@ -31,7 +31,7 @@ namespace Nuzzle.Protocol
         /// </summary>
         public byte[] Pack()
         {
-            return new Formatter((int)ProtocolID).Pack(WriterBuffer.Data).get_Data;
+            return new Formatter((int)ProtocolID).Pack(WriterBuffer.Data).Data;
         }
     }
 }
