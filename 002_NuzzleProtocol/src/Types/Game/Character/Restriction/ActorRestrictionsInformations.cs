@@ -20,23 +20,23 @@ namespace Nuzzle.Protocol.Types.Game.Character.Restriction
             BooleanByteWrapper.setFlag(ref flag, 6, false);
             BooleanByteWrapper.setFlag(ref flag, 7, false);
             message.WriterBuffer.writeByte((byte)flag);
-            uint flag_ = 0;
-            BooleanByteWrapper.setFlag(ref flag_, 0, false);
-            BooleanByteWrapper.setFlag(ref flag_, 1, false);
-            BooleanByteWrapper.setFlag(ref flag_, 2, false);
-            BooleanByteWrapper.setFlag(ref flag_, 3, false);
-            BooleanByteWrapper.setFlag(ref flag_, 4, false);
-            BooleanByteWrapper.setFlag(ref flag_, 5, false);
-            BooleanByteWrapper.setFlag(ref flag_, 6, false);
-            BooleanByteWrapper.setFlag(ref flag_, 7, false);
-            message.WriterBuffer.writeByte((byte)flag_);
-            uint flag_1 = 0;
-            BooleanByteWrapper.setFlag(ref flag_1, 0, false);
-            BooleanByteWrapper.setFlag(ref flag_1, 1, false);
-            BooleanByteWrapper.setFlag(ref flag_1, 2, false);
-            BooleanByteWrapper.setFlag(ref flag_1, 3, false);
-            BooleanByteWrapper.setFlag(ref flag_1, 4, false);
-            message.WriterBuffer.writeByte((byte)flag_1);
+            uint flag2 = 0;
+            BooleanByteWrapper.setFlag(ref flag2, 0, false);
+            BooleanByteWrapper.setFlag(ref flag2, 1, false);
+            BooleanByteWrapper.setFlag(ref flag2, 2, false);
+            BooleanByteWrapper.setFlag(ref flag2, 3, false);
+            BooleanByteWrapper.setFlag(ref flag2, 4, false);
+            BooleanByteWrapper.setFlag(ref flag2, 5, false);
+            BooleanByteWrapper.setFlag(ref flag2, 6, false);
+            BooleanByteWrapper.setFlag(ref flag2, 7, false);
+            message.WriterBuffer.writeByte((byte)flag2);
+            uint flag3 = 0;
+            BooleanByteWrapper.setFlag(ref flag3, 0, false);
+            BooleanByteWrapper.setFlag(ref flag3, 1, false);
+            BooleanByteWrapper.setFlag(ref flag3, 2, false);
+            BooleanByteWrapper.setFlag(ref flag3, 3, false);
+            BooleanByteWrapper.setFlag(ref flag3, 4, false);
+            message.WriterBuffer.writeByte((byte)flag3);
         }
     }
 }
