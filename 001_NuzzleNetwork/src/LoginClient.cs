@@ -51,7 +51,7 @@ namespace Nuzzle.Network
             EncryptKey = Basic.RandomString(32);
 
             Send(new ProtocolRequired(1412, 1412));
-            Send(new HelloConnectMessage((byte)1, EncryptKey));
+            Send(new HelloConnectMessage(1, EncryptKey));
         }
 
         public override void OnClose()
@@ -91,8 +91,7 @@ namespace Nuzzle.Network
         {
             Logger.Basic("Client try to connect with login '" + message.Login + "'");
 
-            var safeLogin = message.Login ?? string.Empty;
-            var account = SonarRecord.FindFirst<AccountModel>("Username=@0", safeLogin);
+            var account = SonarRecord.FindFirst<AccountModel>("Username=@0", message.Login ?? string.Empty);
             if (account != null)
             {
                 var hash = Basic.MD5EncodePassword(Basic.MD5EncodePassword(account.Password) + this.EncryptKey);
@@ -149,7 +148,7 @@ namespace Nuzzle.Network
 
         public void SendIdentificationSuccessMessage()
         {
-            this.Send(new IdentificationSuccessMessage(Account.Pseudo, Account.OpLevel > 0, false, Account.ID, (byte)0, "delete?", 1000000));
+            this.Send(new IdentificationSuccessMessage(Account.Pseudo, Account.OpLevel > 0, false, Account.ID, 0, "delete?", 1000000));
         }
 
         public void SendServerListMessage()
@@ -162,7 +161,7 @@ namespace Nuzzle.Network
 
         public void SendSelectedServerDataMessage(TicketManager.Ticket ticket)
         {
-            this.Send(new SelectedServerDataMessage((short)1, AppSettings.GetStringElement("Game.Host"), (short)AppSettings.GetIntElement("Game.Port"), true, ticket.Key));
+            this.Send(new SelectedServerDataMessage(1, AppSettings.GetStringElement("Game.Host"), (short)AppSettings.GetIntElement("Game.Port"), true, ticket.Key));
         }
 
         public void AcceptIdentificationSuccess()
