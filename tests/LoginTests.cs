@@ -84,14 +84,10 @@ namespace Nuzzle.Tests
         {
             var account = TestClient.NewAccount();
             var ticket = TestClient.Ticket(account);
-            using var game = new TestClient("Game");
-            game.Expect(NetworkMessageID.HelloGameMessage);
-            game.Send(NetworkMessageID.AuthenticationTicketMessage, w => { w.writeUTF("fr"); w.writeUTF(ticket); });
+            using var game = TestClient.PresentTicket(ticket);
             game.Expect(NetworkMessageID.AuthenticationTicketAcceptedMessage);
 
-            using var again = new TestClient("Game");
-            again.Expect(NetworkMessageID.HelloGameMessage);
-            again.Send(NetworkMessageID.AuthenticationTicketMessage, w => { w.writeUTF("fr"); w.writeUTF(ticket); });
+            using var again = TestClient.PresentTicket(ticket);
             Assert.True(again.Closed());
         }
 

@@ -185,14 +185,22 @@ namespace Nuzzle.Tests
         }
 
         /// <summary>
+        /// A game connection, greeted by the server, on which this ticket was presented.
+        /// </summary>
+        public static TestClient PresentTicket(string ticket)
+        {
+            var game = new TestClient("Game");
+            game.Expect(NetworkMessageID.HelloGameMessage);
+            game.Send(NetworkMessageID.AuthenticationTicketMessage, w => { w.writeUTF("fr"); w.writeUTF(ticket); });
+            return game;
+        }
+
+        /// <summary>
         /// A game connection on which the account's ticket was accepted.
         /// </summary>
         public static TestClient Game(AccountModel account)
         {
-            var game = new TestClient("Game");
-            game.Expect(NetworkMessageID.HelloGameMessage);
-            var ticket = Ticket(account);
-            game.Send(NetworkMessageID.AuthenticationTicketMessage, w => { w.writeUTF("fr"); w.writeUTF(ticket); });
+            var game = PresentTicket(Ticket(account));
             game.Expect(NetworkMessageID.AuthenticationTicketAcceptedMessage);
             return game;
         }
